@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using TouchScript.Gestures;
 using System.Collections.Generic;
 using Core;
-using Core.Events;
 using UnityEngine.UI;
 using TS.InAppPurchase;
 using UnityEngine.Advertisements;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TSTurretBullet : MonoBehaviour
+{
+	public void ForceDestruction ()
+	{
+		Destroy(gameObject);
+	}
+}
