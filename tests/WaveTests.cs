@@ -24,7 +24,7 @@ public class WaveTests
 		Assert.Equal("3", Text("nKillsText"));
 		Assert.NotEqual(fog.ToString(), Game.fogMaterial.GetColor("_EmisColor").ToString());
 		Run("wait 1.1");
-		Assert.Equal(4, Count("Enemy(Clone)"));
+		Assert.Equal(4, Count("Enemy(Clone)") + Count("Kamikaze(Clone)"));
 	}
 
 	[Fact]
