@@ -133,12 +133,15 @@ namespace Host
 			foreach (GameObject go in EngineLoop.Scene.Where(o => o.activeInHierarchy))
 			{
 				string line = go.name + " at " + go.transform.position + " turned " + go.transform.rotation;
-				if (go.GetComponent<Text>() != null)
-					line += " text \"" + go.GetComponent<Text>().text + "\" " + go.GetComponent<Text>().color;
-				if (go.GetComponent<EffectManager>() != null)
-					line += " banner \"" + go.GetComponent<EffectManager>().m_text + "\"";
-				if (go.GetComponent<Camera>() != null)
-					line += " field of view " + go.GetComponent<Camera>().fieldOfView + " background " + go.GetComponent<Camera>().backgroundColor;
+				Text text = go.GetComponent<Text>();
+				EffectManager banner = go.GetComponent<EffectManager>();
+				Camera camera = go.GetComponent<Camera>();
+				if (text != null)
+					line += " text \"" + text.text + "\" " + text.color;
+				if (banner != null)
+					line += " banner \"" + banner.m_text + "\"";
+				if (camera != null)
+					line += " field of view " + camera.fieldOfView + " background " + camera.backgroundColor;
 				if (go.renderer != null)
 					line += " material " + go.renderer.sharedMaterial;
 				Console.WriteLine(line);
