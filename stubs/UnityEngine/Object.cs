@@ -26,11 +26,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The object goes at the end of the frame, as in the engine.
+		/// The object goes at the end of the frame, as in the engine. The scripts here destroy
+		/// whole game objects only.
 		/// </summary>
 		public static void Destroy (Object obj)
 		{
-			EngineLoop.destroying.Add(obj);
+			EngineLoop.destroying.Add((GameObject)obj);
 		}
 
 		// As in the engine, a destroyed object compares equal to null and converts to false.
