@@ -65,6 +65,7 @@ namespace Host
 					}
 					break;
 				case "call": Call(w[1], w[2], w.Skip(3).ToArray()); break;
+				case "set": Set(w[1], w[2], w[3]); break;
 				case "key": Input.ReleaseKey(Enum.Parse<KeyCode>(w[1])); break;
 				case "pad":
 					int pad = int.Parse(w[1]);
@@ -113,11 +114,30 @@ namespace Host
 				Console.WriteLine(methodName + " = " + result);
 		}
 
+		/// <summary>
+		/// What the inspector or another script sets: the field on the object's components.
+		/// </summary>
+		public static void Set (string objectName, string fieldName, string value)
+		{
+			GameObject go = GameObject.Find(objectName);
+			FieldInfo field = null;
+			Component target = go?.GetComponents<Component>().FirstOrDefault(c => (field = c.GetType().GetField(fieldName, Fields)) != null);
+			if (target == null)
+				Console.WriteLine("no " + fieldName + " on an active " + objectName);
+			else
+				field.SetValue(target, Value(field.FieldType, value));
+		}
+
 		private static object Arg (ParameterInfo p, string s)
 		{
 			Type t = p.ParameterType;
 			if (s == null)
 				return p.HasDefaultValue ? p.DefaultValue : t == typeof(Quaternion) ? Quaternion.identity : t.IsValueType ? Activator.CreateInstance(t) : null;
+			return Value(t, s);
+		}
+
+		private static object Value (Type t, string s)
+		{
 			if (t == typeof(Vector3))
 			{
 				float[] v = s.Split(',').Select(x => float.Parse(x, Inv)).ToArray();
@@ -133,6 +153,10 @@ namespace Host
 			foreach (GameObject go in EngineLoop.Scene.Where(o => o.activeInHierarchy))
 			{
 				string line = go.name + " at " + go.transform.position + " turned " + go.transform.rotation;
+				if ((go.transform.localScale - new Vector3(1, 1, 1)).magnitude > 0)
+					line += " scale " + go.transform.localScale;
+				if (go.rigidbody != null && go.rigidbody.velocity.magnitude > 0)
+					line += " velocity " + go.rigidbody.velocity;
 				Text text = go.GetComponent<Text>();
 				EffectManager banner = go.GetComponent<EffectManager>();
 				Camera camera = go.GetComponent<Camera>();
@@ -143,7 +167,7 @@ namespace Host
 				if (camera != null)
 					line += " field of view " + camera.fieldOfView + " background " + camera.backgroundColor;
 				if (go.renderer != null)
-					line += " material " + go.renderer.sharedMaterial;
+					line += " material " + go.renderer.sharedMaterial.name + " " + go.renderer.sharedMaterial;
 				Console.WriteLine(line);
 			}
 			Console.WriteLine("time scale " + Time.timeScale);
