@@ -117,7 +117,7 @@ namespace Host
 		/// <summary>
 		/// What the inspector or another script sets: the field on the object's components.
 		/// </summary>
-		public static void Set (string objectName, string fieldName, string value)
+		private static void Set (string objectName, string fieldName, string value)
 		{
 			GameObject go = GameObject.Find(objectName);
 			FieldInfo field = null;
