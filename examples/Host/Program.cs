@@ -153,21 +153,23 @@ namespace Host
 			foreach (GameObject go in EngineLoop.Scene.Where(o => o.activeInHierarchy))
 			{
 				string line = go.name + " at " + go.transform.position + " turned " + go.transform.rotation;
-				if ((go.transform.localScale - new Vector3(1, 1, 1)).magnitude > 0)
-					line += " scale " + go.transform.localScale;
-				if (go.rigidbody != null && go.rigidbody.velocity.magnitude > 0)
-					line += " velocity " + go.rigidbody.velocity;
+				Rigidbody body = go.rigidbody;
 				Text text = go.GetComponent<Text>();
 				EffectManager banner = go.GetComponent<EffectManager>();
 				Camera camera = go.GetComponent<Camera>();
+				Material material = go.renderer?.sharedMaterial;
+				if ((go.transform.localScale - new Vector3(1, 1, 1)).magnitude > 0)
+					line += " scale " + go.transform.localScale;
+				if (body != null && body.velocity.magnitude > 0)
+					line += " velocity " + body.velocity;
 				if (text != null)
 					line += " text \"" + text.text + "\" " + text.color;
 				if (banner != null)
 					line += " banner \"" + banner.m_text + "\"";
 				if (camera != null)
 					line += " field of view " + camera.fieldOfView + " background " + camera.backgroundColor;
-				if (go.renderer != null)
-					line += " material " + go.renderer.sharedMaterial.name + " " + go.renderer.sharedMaterial;
+				if (material != null)
+					line += " material " + material.name + " " + material;
 				Console.WriteLine(line);
 			}
 			Console.WriteLine("time scale " + Time.timeScale);
