@@ -2650,9 +2650,10 @@ public class TSGameController : MonoBehaviour
 
 		if (currentWaveIndex % 6 == 5)
 		{
-			// This takes the first object tagged Enemy. If no such object exists, GetComponent is
-			// called on null.
-			aFinalBoss =  GameObject.FindGameObjectWithTag("Enemy").GetComponent<TSFrigate>();
+			aFinalBoss = null;
+			foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
+				if (aFinalBoss == null)
+					aFinalBoss = enemy.GetComponent<TSFrigate>();
 			if (aFinalBoss != null)
 				aFinalBoss.StopShooting();
 		}
@@ -2708,7 +2709,10 @@ public class TSGameController : MonoBehaviour
 
 		if (currentWaveIndex % 6 == 5)
 		{
-			aFinalBoss =  GameObject.FindGameObjectWithTag("Enemy").GetComponent<TSFrigate>();
+			aFinalBoss = null;
+			foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
+				if (aFinalBoss == null)
+					aFinalBoss = enemy.GetComponent<TSFrigate>();
 			if (aFinalBoss != null)
 				aFinalBoss.StopShooting();
 		}
