@@ -1782,7 +1782,7 @@ public class TSGameController : MonoBehaviour
 
                 if (enemyCounter < maxEnemy * aux)
                 {
-                    TSEnemy enemy = Instantiate(enemies[Random.Range(0, enemies.Length)], new Vector3(Random.Range(-4f, 4f), 0.0f, Random.Range(-4f, 4f)), Quaternion.identity) as TSEnemy;
+                    Instantiate(enemies[Random.Range(0, enemies.Length)], new Vector3(Random.Range(-4f, 4f), 0.0f, Random.Range(-4f, 4f)), Quaternion.identity);
                     totalEnemyCounter++;
                 }
             }
@@ -1840,7 +1840,7 @@ public class TSGameController : MonoBehaviour
 			
 			if (tmpEnemyID != -1)
 			{
-				TSEnemy enemy = Instantiate(enemies[tmpEnemyID], new Vector3(0, 0, generationZ), Quaternion.identity) as TSEnemy;
+				Instantiate(enemies[tmpEnemyID], new Vector3(0, 0, generationZ), Quaternion.identity);
 			}
 			else
 			{

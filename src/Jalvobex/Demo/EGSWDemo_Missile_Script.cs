@@ -14,7 +14,7 @@ public class EGSWDemo_Missile_Script : MonoBehaviour {
 
 	void OnCollisionEnter(Collision collision)
 	{
-		GameObject explosion = Instantiate(explosionPrefab, transform.position, transform.rotation) as GameObject;
+		Instantiate(explosionPrefab, transform.position, transform.rotation);
 		EGSW.Emit(ShockWaveType.Sphere, transform.position, EGSW.MaxScale(10f), EGSW.Force(100f));
 		// Same sphere wave again, emitted 0.2 seconds later.
 		EGSW.Emit(ShockWaveType.Sphere, transform.position, EGSW.MaxScale(10f), EGSW.Force(100f), EGSW.Delay(0.2f));
