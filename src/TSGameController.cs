@@ -2069,37 +2069,37 @@ public class TSGameController : MonoBehaviour
 		if(numOfDevices>1)
 		{
 			
-			moveValue = (float)InControl.InputManager.Devices[0].LeftStickY *0.5f;
+			moveValue = InControl.InputManager.Devices[0].LeftStickY *0.5f;
             	dragZoneRedShip.transform.position += new Vector3(0f, 0f, moveValue);
             	
-            	redShip.transform.localRotation = Quaternion.AngleAxis((float)InControl.InputManager.Devices[0].LeftStickY * 45f, Vector3.forward);
+            	redShip.transform.localRotation = Quaternion.AngleAxis(InControl.InputManager.Devices[0].LeftStickY * 45f, Vector3.forward);
             	
-            	moveValue = (float)InControl.InputManager.Devices[1].LeftStickY * 0.5f;
+            	moveValue = InControl.InputManager.Devices[1].LeftStickY * 0.5f;
             	
             	
              	dragZoneBlueShip.transform.position += new Vector3(0f, 0f, moveValue);
             
-            	blueShip.transform.localRotation = Quaternion.AngleAxis((float)InControl.InputManager.Devices[1].LeftStickY * -45f, Vector3.forward);
+            	blueShip.transform.localRotation = Quaternion.AngleAxis(InControl.InputManager.Devices[1].LeftStickY * -45f, Vector3.forward);
             	
 		}else if(numOfDevices>0)
 		{
-			moveValue = (float)InControl.InputManager.Devices[0].LeftStickY * 0.5f;
+			moveValue = InControl.InputManager.Devices[0].LeftStickY * 0.5f;
             	dragZoneRedShip.transform.position += new Vector3(0f, 0f, moveValue);
             
-            redShip.transform.localRotation = Quaternion.AngleAxis((float)InControl.InputManager.Devices[0].LeftStickY * 45f, Vector3.forward);
+            redShip.transform.localRotation = Quaternion.AngleAxis(InControl.InputManager.Devices[0].LeftStickY * 45f, Vector3.forward);
 		}
         }else {
         	if(numOfDevices>0)
 		{
-			moveValue = (float)InControl.InputManager.ActiveDevice.LeftStickY * 0.5f;
+			moveValue = InControl.InputManager.ActiveDevice.LeftStickY * 0.5f;
             	dragZoneRedShip.transform.position += new Vector3(0f, 0f, moveValue);
             	
-            	redShip.transform.localRotation = Quaternion.AngleAxis((float)InControl.InputManager.ActiveDevice.LeftStickY * 45f, Vector3.forward);
+            	redShip.transform.localRotation = Quaternion.AngleAxis(InControl.InputManager.ActiveDevice.LeftStickY * 45f, Vector3.forward);
             	
-            	moveValue = (float)InControl.InputManager.ActiveDevice.RightStickY * 0.5f;
+            	moveValue = InControl.InputManager.ActiveDevice.RightStickY * 0.5f;
             	dragZoneBlueShip.transform.position += new Vector3(0f, 0f, moveValue);
             
-            	blueShip.transform.localRotation = Quaternion.AngleAxis((float)InControl.InputManager.ActiveDevice.RightStickY * -45f, Vector3.forward);
+            	blueShip.transform.localRotation = Quaternion.AngleAxis(InControl.InputManager.ActiveDevice.RightStickY * -45f, Vector3.forward);
 		}
         }
 	}
