@@ -721,7 +721,7 @@ public class TSGameController : MonoBehaviour
 		Invoke("InitTutorial", 1.0f);
 	}
 
-	private void AssigInitialTextIfNull()
+	private void AssignInitialText()
 	{
 		if (Application.systemLanguage == SystemLanguage.Spanish)
 		{
@@ -805,7 +805,7 @@ public class TSGameController : MonoBehaviour
 		m_effect_sync.m_animation_speed_factor = 1f;
 		m_effect_sync.ResetAnimation();
 
-		AssigInitialTextIfNull();
+		AssignInitialText();
 		m_effect_sync.PlayAnimation(0f);
 		
 		tFirstStepTutorial = 0;
