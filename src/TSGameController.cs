@@ -564,9 +564,9 @@ public class TSGameController : MonoBehaviour
         for (int i = 0; i < 20; ++i)
         {
             
-            int SLECTED_VAL = TSCommons.instance.GetSelectedAircraft();
-			Debug.Log("SELECTED SPACESHIP : "+SLECTED_VAL);
-            if (i == SLECTED_VAL)
+            int selectedAircraft = TSCommons.instance.GetSelectedAircraft();
+			Debug.Log("SELECTED SPACESHIP : "+selectedAircraft);
+            if (i == selectedAircraft)
             {
                 blueSpaceShips[i].SetActive(true);
                 redSpaceShips[i].SetActive(true);
